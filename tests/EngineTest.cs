@@ -18,16 +18,11 @@ public abstract class EngineTest
             Time.Step();
     }
 
-    // The script on a new object, with each public engine part it uses (agent, animator, sounds, texts) beside it.
+    // The script on a new level 1 object (x -0.19, as the monsters hold it) with a collider and the parts it uses.
     protected static T Make<T>(string name, float z = 0, string tag = "Untagged") where T : MonoBehaviour, new()
     {
-        var go = new GameObject(name) { tag = tag };
-        go.transform.position = new Vector3(-0.19f, 0, z);
-        go.AddComponent<CapsuleCollider>();
-        var script = go.AddComponent<T>();
-        foreach (var f in typeof(T).GetFields())
-            if (f.GetValue(script) == null && typeof(Behaviour).IsAssignableFrom(f.FieldType))
-                f.SetValue(script, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(f.FieldType).Invoke(go, null));
+        var script = Host.Make<T>(name, new Vector3(-0.19f, 0, z), tag);
+        script.gameObject.AddComponent<CapsuleCollider>();
         return script;
     }
 
