@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,12 +20,26 @@ public abstract class EngineTest
     }
 
     // The script on a new level 1 object (x -0.19, as the monsters hold it) with a collider and the parts it uses.
-    protected static T Make<T>(string name, float z = 0, string tag = "Untagged") where T : MonoBehaviour, new()
+    protected static T Make<T>(string name, float z = 0, string tag = "Untagged", bool prefab = false) where T : MonoBehaviour, new()
     {
         var script = Host.Make<T>(name, new Vector3(-0.19f, 0, z), tag);
         script.gameObject.AddComponent<CapsuleCollider>();
+        script.gameObject.SetActive(!prefab);
         return script;
     }
+
+    // A prefab, kept out of the running scene, or a plain point of the level.
+    protected static GameObject Point(string name, float z = 0, bool prefab = false)
+    {
+        var point = new GameObject(name);
+        point.transform.position = new Vector3(-0.19f, 0, z);
+        point.SetActive(!prefab);
+        return point;
+    }
+
+    // The live copies of a prefab in the scene.
+    protected static Transform[] Copies(string name) =>
+        Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.gameObject.name == name + "(Clone)").ToArray();
 
     // A contact: the other object's collider delivered to OnTriggerEnter, as the physics engine would.
     protected static GameObject Touch(Component target, string tag = "bullet")
