@@ -55,8 +55,6 @@ T Body<T>(T script) where T : Component
     return script;
 }
 
-int Count(Type type) => UnityEngine.Object.FindObjectsOfType(type).Length;
-
 views.Add(() => Advertisement.adsShown > 0 ? $"an ad is shown ({Advertisement.adsShown} so far)" : null);
 
 // Main menu (level 0)
@@ -73,7 +71,7 @@ Play(0.5f);
 Say("click Play");
 menu.startGame();
 
-// Level 1, em_maze
+// Level 1, em_maze (of the views, the ads' one stays)
 views.RemoveRange(1, views.Count - 1);
 Say($"level {Application.loadedLevel}: the soldier has {Soldier_Controller.SoldierLife} lives and {Soldier_Controller.soldier_weapon} weapons");
 Body(Host.Make<Soldier_Controller>("soldier", new Vector3(-0.19f, 0, 0), "Soldier"));
@@ -89,7 +87,7 @@ var nightmare = Body(Host.Make<Nightmare_controller>("nightmare", new Vector3(-0
 var rhino = Body(Host.Make<Rhino_controller>("rhino", new Vector3(-0.19f, 0, 11)));
 rhino.manager_ = spawner.gameObject;
 Hud(hud.N_lives, hud.N_weapon);
-views.Add(() => $"nightmares in the maze: {Count(typeof(Nightmare_controller))}");
+views.Add(() => $"nightmares in the maze: {UnityEngine.Object.FindObjectsOfType(typeof(Nightmare_controller)).Length}");
 views.Add(() => nightmare.anim.GetBool("attack") ? "the nightmare hits the soldier" : null);
 views.Add(() => nightmare.anim.GetBool("Die") ? "the nightmare is killed" : null);
 views.Add(() => rhino.anim.GetBool("run") ? "the rhino runs at the soldier" : null);
@@ -104,14 +102,16 @@ hud.Next_level();
 
 // Scene 2, the butcher rooms
 views.RemoveRange(1, views.Count - 1);
-Play(0.02f);
+Play(0.02f); // the ad
 Say($"level {Application.loadedLevel}: scene 2");
 var manager = Host.Make<Manager_sc2>("manager", default, "scene_manager");
 manager.butcher_gate_left = Point("left gate", new Vector3(2, 0, 5));
 manager.butcher_gate_right = Point("right gate", new Vector3(4, 0, 5));
 manager.butcher_gate_left.transform.rotation = manager.butcher_gate_right.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
 var soldier = Body(Host.Make<Soldier_Controller_sc2>("soldier", new Vector3(-0.93f, 0, 0), "Soldier"));
-Body(Point("soldier checker", new Vector3(-0.93f, 0, 0.6f)).transform).gameObject.tag = "Soldier_checker";
+var checker = Point("soldier checker", new Vector3(-0.93f, 0, 0.6f));
+checker.tag = "Soldier_checker";
+checker.AddComponent<CapsuleCollider>();
 var hud_sc2 = Host.Make<Interface_controller_sc2>("HUD");
 var butcher_trigger = Host.Make<Butcher_trigger>("butcher room trigger", new Vector3(-0.93f, 0, 0.5f));
 var vermacht = Body(Host.Make<Buther_room_vermaht>("vermacht", new Vector3(-0.93f, 0, 10)));
