@@ -375,9 +375,10 @@ namespace UnityEngine
 
         internal override void Frame()
         {
+            if (!enabled || !hasPath)
+                return;
             float left = Vector3.Distance(transform.position, destination), step = speed * Time.deltaTime;
-            if (enabled && hasPath)
-                transform.position = left <= step ? destination : transform.position + (destination - transform.position) * (step / left);
+            transform.position = left <= step ? destination : transform.position + (destination - transform.position) * (step / left);
         }
     }
 
