@@ -231,6 +231,15 @@ public class Level1Tests : EngineTest
         Assert.False(near.anim.GetBool("walk"));
         Assert.Equal(-10 * Time.deltaTime, near.transform.position.y, 3);
 
+        near.transform.position = new Vector3(0, 0, 5);
+        Time.Step();
+        Assert.True(near.anim.GetBool("walk"));
+        Assert.False(near.anim.GetBool("attack"));
+        near.transform.position = new Vector3(0, 0, 1);
+        Time.Step();
+        Assert.False(near.anim.GetBool("walk"));
+        Assert.True(near.anim.GetBool("attack"));
+
         Run(0.5f);
         Assert.True(far.transform.position.x > -10);
     }

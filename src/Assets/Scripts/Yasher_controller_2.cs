@@ -47,10 +47,12 @@ public class Yasher_controller_2 : MonoBehaviour
         {
             _controller.Move(_thisTransform.forward * moveSpeed * Time.deltaTime);
             anim.SetBool("walk", true);
+            anim.SetBool("attack", false);
         }
         else
         {
             anim.SetBool("attack", true); //Run attack animation
+            anim.SetBool("walk", false);
         }
 
 
